@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// This type has no members.
+/// </summary>
+public class CubesInstantiaterEditor
+{
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// YES is zero, so an unset result reads as YES.
+/// </summary>
+public enum IOSDialogResult
+{
+    YES = 0,
+    NO = 1,
+    RATED = 2,
+    REMIND = 3,
+    DECLINED = 4
+}
