@@ -97,8 +97,8 @@ public class CodesLogic : MonoBehaviour {
 			}
 			else
 			{
-				// Other keys are appended with no space, e.g. "you got 3gems".
-				text += key;
+				// Other keys follow after a space, e.g. "you got 3 gems".
+				text += " " + key;
 			}
 		}
 		else

@@ -28,11 +28,18 @@ public class CustomEventLogger : MonoBehaviour
 	}
 	public static void LogScreenWithDelay(ScreenName title)
 	{
+		_instance.StartCoroutineHelper("WaitEndExecute", title);
 	}
 
+	private IEnumerator WaitEndLogEvent(EventName action, string category, string label)
+	{
+		yield return new WaitForSeconds(3);
+		LogEvent(action, category, label);
+	}
 
 	public static void LogEventWithDelay(EventName action, string category = "Gameplay", string label = "")
 	{
+		_instance.StartCoroutine(_instance.WaitEndLogEvent(action, category, label));
 	}
 
 	/// <summary>

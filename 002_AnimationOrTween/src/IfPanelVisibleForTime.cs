@@ -47,10 +47,13 @@ public class IfPanelVisibleForTime : MonoBehaviour {
 	{
 		yield return new WaitForSeconds(waitTime);
 		
-		// Only sendMessage is acted on; enable and disable do nothing here.
 		if (action == Action.sendMessage)
 		{
 			reciever.SendMessage(message);
+		}
+		else
+		{
+			reciever.SetActive(action == Action.enable);
 		}
 		
 	}

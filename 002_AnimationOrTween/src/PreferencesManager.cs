@@ -292,7 +292,7 @@ public class PreferencesManager : MonoBehaviour{
 		newDict.Add("inversion_deaths", objectZero);
 		newDict.Add("blizzard_deaths", objectZero);
 		newDict.Add("meteorstorm_deaths", objectZero);
-        newDict.Add("circle_deaths", objectZero);
+        newDict.Add("circus_deaths", objectZero);
 		newDict.Add("slalom_deaths", objectZero);
 		newDict.Add("betrayal_deaths", objectZero);
 

@@ -21,10 +21,12 @@ public class TraitorGenerator : MonoBehaviour {
 	{
 		// Keeps the current colour and sets alpha to 0.3.
 		renderer.material.color = new Color (renderer.material.color.r, renderer.material.color.g, renderer.material.color.b, 0.3f);
+		StartCoroutine("Scenario");
 	}
 
 	IEnumerator Scenario()
 	{
+		yield return new WaitForSeconds(delay);
 
 		// Raises alpha 0.01 per step to full, about 70 steps from 0.3; paused while rewinding.
 		while(renderer.material.color.a < 1f)

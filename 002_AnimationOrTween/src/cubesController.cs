@@ -19,6 +19,7 @@ public class cubesController : MonoBehaviour {
 
 	void Pulsse()
 	{
+		BumpUneven();
 	}
 
 	void Start () 
@@ -53,8 +54,7 @@ public class cubesController : MonoBehaviour {
 	public void Colour()
 	{
 
-		// Stops at arrayIterator - 1, so the last created cube is skipped.
-		for(int i = 0; i < arrayIterator - 1; i++)
+		for(int i = 0; i < arrayIterator; i++)
 		{
 			cubes[i].GetComponent<lightColouTween>().enabled = true;
 			cubes[i].SendMessage("StartFlow");
@@ -63,7 +63,7 @@ public class cubesController : MonoBehaviour {
 
 	public void UnColour()
 	{
-		for(int i = 0; i < arrayIterator - 1; i++)
+		for(int i = 0; i < arrayIterator; i++)
 		{
 			cubes[i].GetComponent<lightColouTween>().Stop();
 
@@ -74,7 +74,7 @@ public class cubesController : MonoBehaviour {
 	{
 
 
-		for(int i = 0; i < arrayIterator - 1; i++)
+		for(int i = 0; i < arrayIterator; i++)
 		{
 			// Picks even indices when bumpOffset is 0 and odd when 1; the offset flips each call
 			// so the two halves alternate.
@@ -97,7 +97,7 @@ public class cubesController : MonoBehaviour {
 	public void Rot()
 	{
 
-		for(int i = 0; i < arrayIterator - 1; i ++)
+		for(int i = 0; i < arrayIterator; i ++)
 		{
 			// Uses whichever half bumpOffset currently selects.
 			if((i % 2) == 0 + bumpOffset)
@@ -110,7 +110,7 @@ public class cubesController : MonoBehaviour {
 
 	public void Triangulate()
 	{
-		for(int i = 0; i < arrayIterator - 1; i ++)
+		for(int i = 0; i < arrayIterator; i ++)
 		{
 			cubes[i].GetComponent<UISprite>().width = 48;
 			cubes[i].GetComponent<UISprite>().height = 48;
@@ -120,7 +120,7 @@ public class cubesController : MonoBehaviour {
 
 	public void TweakAlpha(float num)
 	{
-		for(int i = 0; i < arrayIterator - 1; i ++)
+		for(int i = 0; i < arrayIterator; i ++)
 		{
 			cubes[i].SendMessage("TweakAlpha", num);
 		}

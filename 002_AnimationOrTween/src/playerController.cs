@@ -975,8 +975,6 @@ public class playerController : MonoBehaviour {
 				yield return new WaitForSeconds(interval);
 
 				GameObject cubeInstance = Instantiate(cube,new Vector3(rand,7.5f,10f), Quaternion.identity) as GameObject;
-				// Every spawned block counts as dodged. A fatal block is still counted.
-				dodgedCount++;
 				cubeInstance.transform.parent = cubesParent;
 				// Spawn speed is the base 440 plus accumulated difficulty, which peaks at 1140.
 				speed = 440+difficulty;
@@ -1339,7 +1337,7 @@ public class playerController : MonoBehaviour {
 			ScenarioUneven();
 			StartCoroutine("showEvent", 8);
 		}
-		else if(index==16)
+		else if(index==18)
 		{
 			ScenarioEven();
 		}
@@ -2199,11 +2197,11 @@ public class playerController : MonoBehaviour {
 
 	public static int[] ShuffleArray(int[] arr)
 	{
-		// Swaps each slot with a random earlier slot. The array is changed in place and also
-		// returned.
+		// Swaps each slot with a random slot at or before it. The array is changed in place and
+		// also returned.
 		for (var i = arr.Length - 1; i > 0; i--)
 		{
-			var r = UnityEngine.Random.Range(0, i);
+			var r = UnityEngine.Random.Range(0, i + 1);
 			var tmp = arr[i];
 			arr[i] = arr[r];
 			arr[r] = tmp;
