@@ -58,6 +58,12 @@ public abstract class GameTest : IDisposable
 
 	protected static GameObject Obj(string name) { return Engine.FindAny(name); }
 	protected static T Get<T>(string name) where T : Component { return Obj(name).GetComponent<T>(); }
+	protected static T Child<T>(string parent, string name) where T : Component
+	{
+		foreach (Transform t in Obj(parent).transform) if (t.name == name) return t.GetComponent<T>();
+		return null;
+	}
+
 	protected static playerController Player { get { return Get<playerController>("Player"); } }
 	protected static int Pref(string key) { return PreferencesManager.Instance.GetInt(key); }
 	protected static string Text(string name) { return Get<UILabel>(name).text; }

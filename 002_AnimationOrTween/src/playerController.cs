@@ -1841,7 +1841,7 @@ public class playerController : MonoBehaviour {
 
 			Dataspin.Instance.PurchaseItem("rewind_token",1,0,rewindPrice);
 		}
-		else if(PreferencesManager.Instance.substrInt("rewind_tokens",1) == -1)
+		else if(PreferencesManager.Instance.getInt("rewind_tokens") < rewindPrice)
 		{
 			StopCoroutine("RewindChance");
 

@@ -10,7 +10,7 @@ namespace DataspinSettings
 	public static class Settings
 	{
 		/// <summary>The coupon table, shipped beside the assembly.</summary>
-		public static string CouponTable { get { return Path.Combine(AppContext.BaseDirectory, "coupons.txt"); } }
+		public static string CouponTable { get { return Path.Combine(AppContext.BaseDirectory, "Dataspin", "coupons.txt"); } }
 	}
 }
 

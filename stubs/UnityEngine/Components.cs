@@ -40,8 +40,11 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
+		float _volume = 1;
 		public AudioClip clip;
-		public float volume = 1, pitch = 1;
+		public float pitch = 1;
+		// The engine keeps the volume between 0 and 1.
+		public float volume { get { return _volume; } set { _volume = Mathf.Clamp01(value); } }
 		public int timeSamples;
 		public bool isPlaying;
 		public void Play() { isPlaying = true; }
