@@ -10,7 +10,7 @@ public class LaunchTests : GameTest
 		Host.Launch(1);
 		Assert.Equal(100, Pref("bank"));
 		Assert.Equal(1, Pref("rewind_tokens"));
-		Assert.Equal(0, Pref("circus_deaths"));
+		Assert.Contains("\"circus_deaths\":0", PlayerPrefs.GetString("data"));
 		Run("wait 2");
 		Assert.Equal("You are the cube.", Text("TutorialLabel"));
 		Assert.DoesNotContain("LogEvent TutorialStarted", Output());

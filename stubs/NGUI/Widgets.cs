@@ -43,6 +43,6 @@ public static class NGUITools
 
 	public static void PlaySound(AudioClip clip, float volume, float pitch)
 	{
-		if (clip != null && volume > 0.01f) Debug.Log("[Sound] " + clip.name + " volume " + volume + " pitch " + pitch);
+		if (clip != null && volume > 0) Debug.Log("[Sound] " + clip.name + " volume " + volume + " pitch " + pitch);
 	}
 }

@@ -211,7 +211,11 @@ namespace UnityEngine
 				foreach (Component c in g.components.ToList())
 				{
 					if (on) { if (c is Behaviour b && b.awoken) { if (b.enabled) Call(b, "OnEnable", null); } else if (!loading) Wake(c); }
-					else if (c is Behaviour b && b.awoken && b.enabled) { Call(b, "OnDisable", null); Stop(c); }
+					else
+					{
+						if (c is Behaviour b && b.awoken && b.enabled) Call(b, "OnDisable", null);
+						Stop(c);
+					}
 				}
 			}
 		}
