@@ -46,9 +46,8 @@ namespace UnityEngine
 		// The engine keeps the volume between 0 and 1.
 		public float volume { get { return _volume; } set { _volume = Mathf.Clamp01(value); } }
 		public int timeSamples;
-		public bool isPlaying;
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { }
+		public void Stop() { }
 	}
 
 	public class Material
@@ -89,11 +88,10 @@ namespace UnityEngine
 	{
 		public Color startColor;
 		public bool isPlaying;
-		public int particleCount;
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
-		public void Clear() { particleCount = 0; }
-		public void Emit(int count) { particleCount += count; }
+		public void Clear() { }
+		public void Emit(int count) { }
 	}
 
 	public class Mesh : Object

@@ -135,12 +135,10 @@ namespace UnityEngine
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public string tag { get { return gameObject.tag; } }
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-		public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
 		public void BroadcastMessage(string methodName, SendMessageOptions options) { gameObject.BroadcastMessage(methodName, null, options); }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Light light { get { return GetComponent<Light>(); } }
 		// Called on a copy made by Instantiate, once its references point into the copy.
 		internal virtual void Cloned() { }
 	}
@@ -247,7 +245,5 @@ namespace UnityEngine
 				yield return new WaitForSeconds(repeatRate);
 			} while (repeatRate >= 0);
 		}
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 }

@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	public enum EaseType { linear, easeInOutCubic }
+	public enum EaseType { easeInOutCubic }
 
 	/// <summary>The screen fade: 0 clear, 1 covered.</summary>
 	public static float cameraFade;
