@@ -36,8 +36,11 @@ public class CrashTests : GameTest
 	[Fact]
 	public void ARewindWithATokenPutsBackTheScoreAndTheBlocks()
 	{
-		Play();
-		Run("wait 4");
+		Host.Launch(1);
+		Host.Launch(2);
+		// A history shorter than a rewind, which the first rewind uses up.
+		Get<RewindManager>("RewindManager").historyLength = 60;
+		Run("wait 2", "send Player hideTitle", "send Player onAnimComplete", "wait 5");
 		Transform block = Clones("Cube").OrderBy(c => c.transform.position.y).First().transform;
 		float y = block.position.y;
 		float score = float.Parse(Text("Points"));
@@ -55,10 +58,21 @@ public class CrashTests : GameTest
 		PreferencesManager.Instance.setInt("rewind_tokens", 1);
 		Run("wait 4", "hit Cube", "wait 0.1");
 		Assert.Equal("x 2", Text("RewindPrice"));
+		Assert.False(Obj("RewindButton").active);
+		Assert.True(Obj("WatchAdButton").active && Obj("GiveUpButton").active);
 		Run("send Player RewindCall", "wait 1.2");
 		Assert.Equal(1, Pref("rewind_tokens"));
 		Assert.Equal(0, Obj("QuickShopPanelWidgets").transform.position.x, 1);
 		Assert.Equal(-450, Obj("RevivePanelWidgets").transform.position.x, 1);
+		Assert.False(RewindManager.RewindStarted);
+
+		// With two it rewinds, from its first step at its own speed, though the last rewind used up the history.
+		PreferencesManager.Instance.setInt("rewind_tokens", 2);
+		block = Clones("Cube").OrderBy(c => c.transform.position.y).First().transform;
+		y = block.position.y;
+		Run("send Player RewindCall", "wait 0.1");
+		Assert.InRange(block.position.y, y, y + 2);
+		Run("wait 1.5");
 		Assert.False(RewindManager.RewindStarted);
 	}
 

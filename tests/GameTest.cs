@@ -20,6 +20,8 @@ public abstract class GameTest : IDisposable
 	{
 		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefs);
 		Console.SetOut(output);
+		// As in a new process, whatever an earlier test left running.
+		RewindManager.StopRewind();
 	}
 
 	public void Dispose()

@@ -24,8 +24,11 @@ public class LaunchTests : GameTest
 		Run("hit TutorialCube", "wait 0.5");
 		Assert.Equal("try again.", Text("TutorialLabel"));
 		Assert.True(RewindManager.RewindStarted);
+		// The rewind eases in from standing still.
+		Assert.InRange(obstacle.position.y, y, y + 0.5f);
+		Run("wait 1");
 		Assert.True(obstacle.position.y > y + 1);
-		Run("wait 2");
+		Run("wait 1");
 		Assert.False(RewindManager.RewindStarted);
 
 		Run("enter TutorialDone", "wait 6");

@@ -40,10 +40,8 @@ public class SceneryTests : GameTest
 		Assert.Contains(Enumerable.Range(0, 6), i => Host.Execute("wait 0.1") && last.transform.localScale.x != 1);
 		Run("send PatternCubes Colour", "wait 0.5");
 		Assert.NotEqual(Color.white.g, last.GetComponent<UISprite>().color.g);
-		Run("send PatternCubes UnColour");
-		Assert.Equal(Color.white, last.GetComponent<UISprite>().color);
-		Run("send PatternCubes TweakAlpha 0.4");
-		Assert.Equal(0.4f, last.GetComponent<UISprite>().alpha);
+		Run("send PatternCubes TweakAlpha 0.4", "send PatternCubes UnColour");
+		Assert.Equal(new Color(1, 1, 1, 0.4f), last.GetComponent<UISprite>().color);
 		Run("send PatternCubes Triangulate");
 		Assert.All(cubes, c => Assert.Equal("triangle2", c.GetComponent<UISprite>().spriteName));
 		Run("send PatternCubes Rot");

@@ -42,8 +42,8 @@ public class RewindManager : MonoBehaviour {
 		}
 		else
 		{
-			// RewindSpeed entries a step; a fraction is carried to the next step.
-			stepsDue += RewindSpeed;
+			// RewindSpeed entries a step; only a fraction is carried to the next step.
+			stepsDue = stepsDue % 1 + RewindSpeed;
 			Frame frame = null;
 			while (stepsDue >= 1 && history.Count > 1)
 			{

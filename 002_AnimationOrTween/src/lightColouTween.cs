@@ -18,7 +18,9 @@ public class lightColouTween : MonoBehaviour {
 	public void Stop()
 	{
 		StopCoroutine("Flow");
-		GetComponent<UISprite>().color = colours[0];
+		UISprite sprite = GetComponent<UISprite>();
+		// The alpha stays as TweakAlpha left it.
+		sprite.color = new Color(colours[0].r, colours[0].g, colours[0].b, sprite.alpha);
 	}
 
 	void TweakAlpha(float num)

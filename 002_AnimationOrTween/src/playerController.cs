@@ -1431,7 +1431,7 @@ public class playerController : MonoBehaviour {
 	/// </summary>
 	IEnumerator TutorialFail()
 	{
-		RewindSpeedTween();
+		StartCoroutine("RewindSpeedTween");
 
 		NGUITools.PlaySound(crashSound, 0.4f*PreferencesManager.Instance.getInt("sounds"), 0.95f);
 		GameObject newBump = Instantiate(bumpObject, this.transform.position, Quaternion.identity) as GameObject;

@@ -1,6 +1,5 @@
 // Replaces MiniJSON: the framework's System.Text.Json parses and writes; this only converts to the
 // shapes MiniJSON gives (objects as Dictionary<string, object>, whole numbers long, decimals double).
-using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json;
 

@@ -38,7 +38,10 @@ public static class NGUITools
 	public static void SetActive(GameObject go, bool state)
 	{
 		go.SetActive(state);
-		if (state) foreach (Transform t in go.transform) SetActive(t.gameObject, true);
+		// The children keep their own states, unless none of them is on.
+		bool anyOn = false;
+		foreach (Transform t in go.transform) anyOn |= t.gameObject.activeSelf;
+		if (state && !anyOn) foreach (Transform t in go.transform) SetActive(t.gameObject, true);
 	}
 
 	public static void PlaySound(AudioClip clip, float volume, float pitch)

@@ -109,7 +109,6 @@ namespace UnityEngine
 			if (!found && options == SendMessageOptions.RequireReceiver)
 				Debug.Log("SendMessage " + methodName + " has no receiver on " + name + "!");
 		}
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
 		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
@@ -117,7 +116,6 @@ namespace UnityEngine
 			SendMessage(methodName, value, options);
 			foreach (Transform t in transform.children.ToArray()) t.gameObject.BroadcastMessage(methodName, value, options);
 		}
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Light light { get { return GetComponent<Light>(); } }
@@ -233,7 +231,6 @@ namespace UnityEngine
 			foreach (Coroutine c in Engine.routines.Where(c => c.owner == this && c.name == methodName)) c.done = true;
 		}
 
-		public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, -1); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.Run(this, Repeat(methodName, time, repeatRate), null); }
 
 		IEnumerator Repeat(string methodName, float time, float repeatRate)

@@ -1,7 +1,6 @@
 // Stand-in for the engine (UnityEngine): time, input, screen, application, preferences, logging.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text.Json;
 

@@ -7,9 +7,6 @@ public class iTween : MonoBehaviour
 {
 	public enum EaseType { easeInOutCubic }
 
-	/// <summary>The screen fade: 0 clear, 1 covered.</summary>
-	public static float cameraFade;
-
 	Hashtable args;
 	bool punch;
 	float elapsed, time;
@@ -69,6 +66,6 @@ public class iTween : MonoBehaviour
 	}
 
 	public static void CameraFadeAdd() { Debug.Log("[Renderer] CameraFadeAdd"); }
-	public static void CameraFadeTo(float amount, float time) { cameraFade = amount; Debug.Log("[Renderer] CameraFadeTo " + amount + " " + time); }
-	public static void CameraFadeFrom(float amount, float time) { cameraFade = 0; Debug.Log("[Renderer] CameraFadeFrom " + amount + " " + time); }
+	public static void CameraFadeTo(float amount, float time) { Debug.Log("[Renderer] CameraFadeTo " + amount + " " + time); }
+	public static void CameraFadeFrom(float amount, float time) { Debug.Log("[Renderer] CameraFadeFrom " + amount + " " + time); }
 }
