@@ -34,11 +34,11 @@ public class UISlider : MonoBehaviour
 
 public static class NGUITools
 {
-	// Switching on also switches on the children, as the kit does.
+	// Switching on leaves the children's own states alone; only when none of them is on do they all
+	// come on, as the kit does.
 	public static void SetActive(GameObject go, bool state)
 	{
 		go.SetActive(state);
-		// The children keep their own states, unless none of them is on.
 		bool anyOn = false;
 		foreach (Transform t in go.transform) anyOn |= t.gameObject.activeSelf;
 		if (state && !anyOn) foreach (Transform t in go.transform) SetActive(t.gameObject, true);

@@ -236,11 +236,11 @@ namespace UnityEngine
 		IEnumerator Repeat(string methodName, float time, float repeatRate)
 		{
 			yield return new WaitForSeconds(time);
-			do
+			while (true)
 			{
 				Engine.Call(this, methodName, null);
 				yield return new WaitForSeconds(repeatRate);
-			} while (repeatRate >= 0);
+			}
 		}
 	}
 }

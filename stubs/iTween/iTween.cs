@@ -1,5 +1,5 @@
 // Replaces the iTween library: MoveTo and PunchScale run on a component added to the target;
-// the camera fades are a renderer's screen fade, a plain stand-in that keeps the fade amount.
+// the camera fades are a renderer's screen fade, a plain stand-in that prints each fade.
 using System.Collections;
 using UnityEngine;
 
