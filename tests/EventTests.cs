@@ -24,6 +24,12 @@ public class EventTests : GameTest
 		Assert.Equal(32, mesh.vertices.Length);
 		Assert.Equal(36 + 24 * 3, mesh.triangles.Length);
 		Assert.All(mesh.triangles, i => Assert.InRange(i, 0, 31));
+		// The floor's four triangles face the same way, so none of them is culled.
+		Vector3[] v = mesh.vertices;
+		int[] t = mesh.triangles;
+		Vector3[][] floor = Enumerable.Range(0, t.Length / 3).Select(i => new[] { v[t[3 * i]], v[t[3 * i + 1]], v[t[3 * i + 2]] }).Where(p => p.All(q => q.y == 0)).ToArray();
+		Assert.Equal(4, floor.Length);
+		Assert.All(floor, p => Assert.True((p[1].z - p[0].z) * (p[2].x - p[0].x) - (p[1].x - p[0].x) * (p[2].z - p[0].z) < 0));
 		Assert.Same(mesh, tunnel.GetComponent<MeshCollider>().sharedMesh);
 		Assert.Equal("tunnelEnd(Clone)", Children(tunnel).Single().name);
 		Run("enter tunnelEnd", "wait 0.1");

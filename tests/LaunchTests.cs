@@ -39,6 +39,15 @@ public class LaunchTests : GameTest
 	}
 
 	[Fact]
+	public void SavedDataThatIsNoObjectLoadsAsCorrupted()
+	{
+		PlayerPrefs.SetString("data", "[1]");
+		Host.Launch(1);
+		Assert.DoesNotContain("Exception in playerController.Start", Output());
+		Assert.Equal(0, PreferencesManager.Instance.GetFloat("time_played"));
+	}
+
+	[Fact]
 	public void LaterLaunchShowsTheStartMenu()
 	{
 		Host.Launch(1);

@@ -23,9 +23,12 @@ public class GamesSocial : MonoBehaviour
 
 	private void OnEnable()
 	{
-		// There is no matching unsubscribe, so the handler stays attached after the object is
-		// disabled.
 		GPGManager.authenticationSucceededEvent += OnAuth;
+	}
+
+	private void OnDisable()
+	{
+		GPGManager.authenticationSucceededEvent -= OnAuth;
 	}
 
 	private void OnAuth(string id)

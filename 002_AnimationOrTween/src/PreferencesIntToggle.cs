@@ -38,9 +38,9 @@ public class PreferencesIntToggle : MonoBehaviour {
 
     void OnClick() {
         Debug.Log(key + " toggled. ");
-        // Toggles between 1 and -1 rather than 0, so a key stored as 0 counts as on and the first
-        // click turns it off.
-        if(PreferencesManager.Instance.getInt(key) == -1) {        
+        // Stores 1 for on and -1 for off. Any other value, such as a stored 0, also shows as off,
+        // so a click turns it on.
+        if(PreferencesManager.Instance.getInt(key) != 1) {        
             PreferencesManager.Instance.setInt(key, 1);
 	        sprite.alpha = 1.0f;
         }else {        

@@ -118,8 +118,8 @@ public class PreferencesManager : MonoBehaviour{
             // if data is not ready, fetch it
             // creating a new db if it doesn't exist
             checkMemory();
-            // and return same value
-            return GetFloat(key);
+            // and return same value; corrupted data reads as 0
+            return isCorrupted ? 0 : GetFloat(key);
         }
     }
 	
@@ -243,9 +243,8 @@ public class PreferencesManager : MonoBehaviour{
                 if(DataChanged != null)
                     DataChanged(dataJson);
             }catch(Exception e){                
-                // If deserialising failed, dataJson may be null, and this logging loop can throw
-                // out of the catch.
-                for(int i = 0; i < dataJson.Count; i++){
+                // If deserialising failed, dataJson may be null, and then nothing is logged here.
+                for(int i = 0; dataJson != null && i < dataJson.Count; i++){
                     KeyValuePair<string, object> item = dataJson.ElementAt(i);
                     debugStrBank += "|" + item.Key + ":" + item.Value;
                 }

@@ -1198,8 +1198,8 @@ public class playerController : MonoBehaviour {
 		// Each music track keeps its own playback position. Switching into an event saves track
 		// 1's position and resumes track 2 where it last stopped; ScenarioEven does the reverse.
 		musicTimeSample_1 = audio.timeSamples;
-		audio.timeSamples = musicTimeSample_2;
 		audio.clip = music2;
+		audio.timeSamples = musicTimeSample_2;
 		audio.Play();
 		
 		

@@ -98,7 +98,7 @@ public class tunnelGenerator : MonoBehaviour {
 			4, 0, 5,
 			0, 1, 5,
 			2, 3, 7,
-			2, 6, 7,
+			2, 7, 6,
 			1, 0, 8,
 			1, 8, 9,
 			3, 2, 10,
