@@ -33,10 +33,10 @@ public class MeteorBehaviour : MonoBehaviour {
 			}
 			yield return new WaitForSeconds(stepWait * 4);
 		}
-		StartCoroutine (Rise ());
+		StartCoroutine (Fall ());
 	} 
 
-	IEnumerator Rise()
+	IEnumerator Fall()
 	{
 		// Moves by axis each step until y drops to xCap or below; axis needs a downward component
 		// or this never ends.

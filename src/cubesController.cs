@@ -17,7 +17,7 @@ public class cubesController : MonoBehaviour {
 	private int bumpOffset;
 	public float bps;
 
-	void Pulsse()
+	void Pulse()
 	{
 		BumpUneven();
 	}
@@ -28,7 +28,7 @@ public class cubesController : MonoBehaviour {
 		System.Array.Resize(ref cubes, 256);
 		myTransform = transform;
 		Create();
-		InvokeRepeating("Pulsse", bps, bps);
+		InvokeRepeating("Pulse", bps, bps);
 
 	}
 

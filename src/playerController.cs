@@ -159,7 +159,7 @@ public class playerController : MonoBehaviour {
 
 	TweenScale tweenScale;
 
-	bool isGameStared = false;
+	bool isGameStarted = false;
 
 	public GameObject upgradesPanel;
 
@@ -257,9 +257,9 @@ public class playerController : MonoBehaviour {
 		
 		// DataChanged can fire many times. Only the first call decides between the tutorial and
 		// the start menu; later calls just refresh the upgrade levels and achievements.
-		if(!isGameStared)
+		if(!isGameStarted)
 		{
-			isGameStared = true;
+			isGameStarted = true;
 
 			// if the player hasn't played the game before, we start a tutorial
 			if((int)(long)data["notfirstplay"]==0)

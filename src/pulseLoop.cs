@@ -6,11 +6,11 @@ public class pulseLoop : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// bps is both the delay before the first pulse and the repeat interval, in seconds; the
-		// method is invoked by its string name, so renaming Pulsse breaks it silently.
-		InvokeRepeating("Pulsse", bps, bps);
+		// method is invoked by its string name, so renaming Pulse breaks it silently.
+		InvokeRepeating("Pulse", bps, bps);
 	}
 	
-	void Pulsse()
+	void Pulse()
 	{
 		BroadcastMessage("bump", SendMessageOptions.DontRequireReceiver);
 	}
