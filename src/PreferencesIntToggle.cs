@@ -21,9 +21,8 @@ public class PreferencesIntToggle : MonoBehaviour {
 	void Reassign(Dictionary<string, object> data){
         try {
             if(data.ContainsKey(key)){
-                // Values stored by MiniJSON are longs, so they are unboxed as long before
-                // narrowing to int.
-                if((int)(long)data[key] == 1){
+                // Values stored by MiniJSON are longs, so they are unboxed as long.
+                if((long)data[key] == 1){
                     sprite.alpha = 1.0f;
                 }else{
                     sprite.alpha = 0.3f;

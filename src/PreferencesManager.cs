@@ -196,8 +196,8 @@ public class PreferencesManager : MonoBehaviour{
     public int substrInt(string key, int val){
         // Refuses when the result would be negative, for example 50 - 80. Success is not flushed,
         // so it is only saved by the next write.
-        if(((long)dataJson[key] - (long)val) >= 0){
-            dataJson[key] = (long)dataJson[key] - (long)val;            
+        if(((long)dataJson[key] - val) >= 0){
+            dataJson[key] = (long)dataJson[key] - val;            
             return 1;
         }
         return -1;

@@ -236,7 +236,7 @@ public class playerController : MonoBehaviour {
 
 		if( data.ContainsKey("rewinds_count"))
 		{
-			if((int)(long)data["rewinds_count"] == 10)
+			if((long)data["rewinds_count"] == 10)
 			{
 				gamesSocial.unlockAchievement("DeLorean Driver");
 			}
@@ -244,7 +244,7 @@ public class playerController : MonoBehaviour {
 
 		if( data.ContainsKey("events_survived_total"))
 		{
-			if((int)(long)data["events_survived_total"] == 50)
+			if((long)data["events_survived_total"] == 50)
 			{
 				gamesSocial.unlockAchievement("You Are The 1%");
 			}
@@ -262,7 +262,7 @@ public class playerController : MonoBehaviour {
 			isGameStarted = true;
 
 			// if the player hasn't played the game before, we start a tutorial
-			if((int)(long)data["notfirstplay"]==0)
+			if((long)data["notfirstplay"]==0)
 			{
 				Debug.Log("Tutorial");
 				isTutorial = true;
@@ -915,7 +915,7 @@ public class playerController : MonoBehaviour {
 	
 	void toggleSoundAndMusic()
 	{
-		audio.volume = (int)(long)PreferencesManager.Instance.getInt("music");
+		audio.volume = PreferencesManager.Instance.getInt("music");
 	}
 	
 	void showPausePanel()
@@ -1134,7 +1134,7 @@ public class playerController : MonoBehaviour {
 					// unit per second. A 14-unit phase is therefore about 14 seconds.
 					pointsToLvlUp += 0.03f;
 				}
-				progressSlider.value = pointsToLvlUp*1.0f/evolveTime;
+				progressSlider.value = pointsToLvlUp/evolveTime;
 				RewindManager.MyRewindFloat[1] = pointsToLvlUp;
 				
 				if(pointsToLvlUp >= evolveTime)
@@ -1153,7 +1153,7 @@ public class playerController : MonoBehaviour {
 				totalPoints = RewindManager.MyRewindFloat[0];
 				points.text = totalPoints.ToString("f1");
 				pointsToLvlUp =  RewindManager.MyRewindFloat[1];
-				progressSlider.value = pointsToLvlUp*1.0f/evolveTime;
+				progressSlider.value = pointsToLvlUp/evolveTime;
 			}
 			yield return new WaitForSeconds(0.03f);
 		}
@@ -1171,7 +1171,7 @@ public class playerController : MonoBehaviour {
 	public void PlayShopMusic()
 	{
 		Debug.Log("playing shop music!");
-		audio.volume = (int)(long)PreferencesManager.Instance.getInt("music")*0.4f;
+		audio.volume = PreferencesManager.Instance.getInt("music")*0.4f;
 		audio.pitch = 0.98f;
 		audio.clip = shopMusic;
 		audio.Play();
@@ -1190,7 +1190,7 @@ public class playerController : MonoBehaviour {
 	{
 		backgroundManager.setWhite();
 		StartCoroutine("glitchTime",0.3f);
-		audio.volume = (int)(long)PreferencesManager.Instance.getInt("music");
+		audio.volume = PreferencesManager.Instance.getInt("music");
 		isEvent = true;
 		
 		
@@ -1212,7 +1212,7 @@ public class playerController : MonoBehaviour {
 	{
 		backgroundManager.setBlack();
 		StartCoroutine("glitchTime",0.3f);
-		audio.volume = (int)(long)PreferencesManager.Instance.getInt("music")*0.5f;
+		audio.volume = PreferencesManager.Instance.getInt("music")*0.5f;
 		isEvent = false;
 		musicTimeSample_2 = audio.timeSamples;
 		
@@ -1355,7 +1355,7 @@ public class playerController : MonoBehaviour {
 		// Music starts at pitch 0 and speeds up by 0.02 every 0.02 s, reaching full pitch in about
 		// one second.
 		audio.pitch = 0;
-		audio.volume = (int)(long)PreferencesManager.Instance.getInt("music")*0.5f;
+		audio.volume = PreferencesManager.Instance.getInt("music")*0.5f;
 		
 		while(audio.pitch<1)
 		{

@@ -54,7 +54,7 @@ public class tunnelGenerator : MonoBehaviour {
 			CreateVert(new Vector3( -4.0f,  10.0f+(y*5) 			, zAxis ));
 			CreateVert(new Vector3( tunnelCenterEndX-tunnelWidth, 10.0f+y*5 			, zAxis ));
 			CreateVert(new Vector3( tunnelCenterEndX+tunnelWidth, 10.0f+y*5 			, zAxis ));
-			CreateVert(new Vector3(  4.0f, (float)10.0f+(y*5)	, zAxis ));
+			CreateVert(new Vector3(  4.0f, 10.0f+(y*5)	, zAxis ));
 				
 			CreateVert(new Vector3( tunnelCenterEndX-tunnelWidth, 10.0f+y*5 			, zAxis+1.0f));
 			CreateVert(new Vector3( tunnelCenterEndX+tunnelWidth, 10.0f+y*5 			, zAxis+1.0f));
