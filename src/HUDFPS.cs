@@ -26,9 +26,7 @@ public class HUDFPS : MonoBehaviour
 		{
 			// The average is per frame, e.g. 6 frames at 60 give 60.00.
 			float fps = accum/frames;
-			string format = System.String.Format("{0:F2}",fps);
-			
-			label.text = format;
+			label.text = System.String.Format("{0:F2}",fps);
 			
 			timeleft = updateInterval;
 			accum = 0.0f;

@@ -110,8 +110,7 @@ public class PreferencesManager : MonoBehaviour{
     public float GetFloat(string key) {
         if(isReady && !isCorrupted){     
             if(dataJson.ContainsKey(key)){        
-                float val = (float)((double)dataJson[key]);
-                return val;
+                return (float)(double)dataJson[key];
             }            
             return 0;
         }else{
@@ -173,7 +172,6 @@ public class PreferencesManager : MonoBehaviour{
     }
     
     public void addFloat(string key, float val){
-        double f = val;
         double prev = 0;
         if(containsValue(key)){
             try{
@@ -187,7 +185,7 @@ public class PreferencesManager : MonoBehaviour{
             dataJson.Add(key, val);
         }
 
-        dataJson[key] = f + prev;
+        dataJson[key] = val + prev;
         Log("New float " + key + ": " + dataJson[key]);
         flush();
     }

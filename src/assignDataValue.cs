@@ -41,9 +41,7 @@ public class assignDataValue : MonoBehaviour {
             case Type.Float :
                 // Floats must be stored as doubles; a whole number saved as a long makes this cast
                 // throw.
-                double valD = (double)data[prefKey];
-                float valF = (float)valD;
-                parsedData = valF.ToString(stringFormat);
+                parsedData = ((float)(double)data[prefKey]).ToString(stringFormat);
                 break;
             case Type.String :
                 parsedData = (string)data[prefKey];

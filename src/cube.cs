@@ -67,12 +67,12 @@ public class cube : MonoBehaviour {
 		tweenScale = GetComponent<TweenScale>();
 
 		// Random width for the pulse and the normal cube shape.
-		float temp = UnityEngine.Random.Range (1.5f, 3.4f);
+		float width = UnityEngine.Random.Range (1.5f, 3.4f);
 
 		if (!disablePulse)
 		{
-			tweenScale.from = new Vector3 (temp, 0.3f, 1.0f);
-			tweenScale.to = new Vector3 (temp*1.1f, 0.4f, 1.0f);
+			tweenScale.from = new Vector3 (width, 0.3f, 1.0f);
+			tweenScale.to = new Vector3 (width*1.1f, 0.4f, 1.0f);
 			if (isTutorial)
 			{
 				tweenScale.from = transform.localScale;
@@ -114,7 +114,7 @@ public class cube : MonoBehaviour {
 		{
 			if(!isCircus)
 			{
-				transform.localScale = new Vector3 (temp, 0.3f, 1.0f);
+				transform.localScale = new Vector3 (width, 0.3f, 1.0f);
 			}
 			StartCoroutine ("die");
 		}

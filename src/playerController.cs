@@ -1434,7 +1434,7 @@ public class playerController : MonoBehaviour {
 		StartCoroutine("RewindSpeedTween");
 
 		NGUITools.PlaySound(crashSound, 0.4f*PreferencesManager.Instance.getInt("sounds"), 0.95f);
-		GameObject newBump = Instantiate(bumpObject, this.transform.position, Quaternion.identity) as GameObject;
+		Instantiate(bumpObject, this.transform.position, Quaternion.identity);
 		RewindManager.StartRewind();
 		tutorialLabel.text = "try again.";
 
@@ -1682,7 +1682,7 @@ public class playerController : MonoBehaviour {
 					
 					
 					
-					GameObject newBump = Instantiate(bumpObject, collision.contacts[0].point, Quaternion.identity) as GameObject;
+					Instantiate(bumpObject, collision.contacts[0].point, Quaternion.identity);
 
 
 					if(sideHitObstacles == 5)

@@ -12,14 +12,12 @@ namespace IxreVio
 
         public static string CreateEncryptedString(string myString)
         {
-            //added below line to make sure string is encryped properly
-            UTF8Encoding code = new UTF8Encoding();
             RijndaelManaged rijndaelCipher = new RijndaelManaged();
             rijndaelCipher.Padding = PaddingMode.Zeros;
             rijndaelCipher.Mode = CipherMode.CBC;
             rijndaelCipher.BlockSize = 128;
-            rijndaelCipher.Key = System.Text.Encoding.UTF8.GetBytes(key);
-            rijndaelCipher.IV = code.GetBytes(iv);
+            rijndaelCipher.Key = Encoding.UTF8.GetBytes(key);
+            rijndaelCipher.IV = Encoding.UTF8.GetBytes(iv);
 
             ICryptoTransform transform = rijndaelCipher.CreateEncryptor(rijndaelCipher.Key, rijndaelCipher.IV);
 
