@@ -127,9 +127,9 @@ public class PreferencesManager : MonoBehaviour{
         // Only 0 and 1 flip; other values stay unchanged. A missing key throws, and nothing is
         // saved.
         if((long)dataJson[key] == 0){
-            dataJson[key] = 1L;
+            dataJson[key] = objectOne;
         }else if((long)dataJson[key] == 1){
-            dataJson[key] = 0L;
+            dataJson[key] = objectZero;
         }
         return (int)(long)dataJson[key];
     }
@@ -277,10 +277,10 @@ public class PreferencesManager : MonoBehaviour{
         newDict.Add("cubesize", objectZero);
         newDict.Add("spent_on_upgrades", objectZero);
         newDict.Add("music", objectOne);
-        newDict.Add("sounds", 1L);
+        newDict.Add("sounds", objectOne);
         newDict.Add("remove_ads", objectZero);
         newDict.Add("deaths", objectZero);        
-        newDict.Add("notifications_subscribed", 0L);
+        newDict.Add("notifications_subscribed", objectZero);
         newDict.Add("events_survived_total", objectZero);
         newDict.Add("rewinds_count", objectZero);
         newDict.Add("score_doubler", objectZero);
